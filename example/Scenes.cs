@@ -75,7 +75,7 @@ namespace Example
             MainUI main = Add<MainUI>(canvas, m => m.tip = tipPrefab);
             Transform gold = Node("GoldPanel", canvas.transform).transform;
             TextAt("goldText", gold);
-            ButtonAt("GoldButton", gold, main.Gold);
+            ButtonAt("GoldButton", canvas.transform, main.Gold);
             ButtonAt("FigureButton", canvas.transform, main.FigureButton);
             ButtonAt("MarketButton", canvas.transform, main.MarketButton);
             ButtonAt("StartButton", canvas.transform, main.UnilimitedButton);
