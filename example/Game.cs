@@ -112,9 +112,9 @@ namespace Example
                 AnimatorClipInfo info = a.GetCurrentAnimatorClipInfo(0).FirstOrDefault();
                 Console.WriteLine($"{PathOf(a.transform)} <{info.clip?.name ?? "idle"}>");
             }
-            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>().Where(r => r.GetComponent<Animator>() != null))
+            foreach (Transform t in Object.FindObjectsOfType<Transform>().Where(t => t.GetComponent<Rigidbody2D>() != null || t.GetComponent<SpriteRenderer>() != null))
             {
-                Console.WriteLine($"{PathOf(rb.transform)} at {rb.transform.position}");
+                Console.WriteLine($"{PathOf(t)} at {t.position} turned {t.rotation.eulerAngles.z:0}");
             }
         }
     }

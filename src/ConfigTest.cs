@@ -89,8 +89,8 @@ public class ConfigTest : MonoBehaviour
 
                 if (value.StartsWith("\""))
                 {
-                    // Only a leading quote is removed; a trailing quote stays part of the value.
-                    value = value.Substring(1);
+                    // Both the leading and the trailing quote are removed.
+                    value = value.Substring(1).TrimEnd('"');
                 }
                 // Keys before any section header, or a key repeated within one section, make this
                 // call throw.
