@@ -81,7 +81,7 @@ namespace Example
             vars.boss.Add(Boss());
             vars.bossIcon.AddRange(Sprites("icon_pepperking"));
             vars.room_num.Add(Room("Room1", totemX: 5, dianX: -14));
-            vars.room_num.Add(Room("Room2", totemX: -5, dianX: 14));
+            vars.room_num.Add(Room("Room2", totemX: -5, dianX: 11));
             GameObject hurt = Node("HurtText");
             Add<TextMesh>(Node("Text", hurt.transform));
             vars.hurtText.Add(hurt);
@@ -213,7 +213,7 @@ namespace Example
             GameObject bottom = Node("bottom", room.transform, 0, -7);
             bottom.layer = BottomLayer;
             Box(bottom, 60, 2);
-            GameObject totem = Node("Totem", room.transform, totemX, -1.3f);
+            GameObject totem = Node("Totem", room.transform, totemX, 0.3f);
             Body(totem, 0, 0);
             Add<CircleCollider2D>(totem, c => { c.radius = 0.6f; c.isTrigger = true; });
             Add<Totem>(totem);

@@ -44,5 +44,29 @@ public abstract class GameTest : IDisposable
 
     protected void WriteSave(string name, string json) => File.WriteAllText(Path.Combine(saves, name + ".txt"), json);
 
+    protected static RoomManager Room => Find<RoomManager>("GameManager");
+
+    protected static PlayerFather Hero => Room.player.GetComponent<PlayerFather>();
+
+    /// <summary>Starts the room as the saved hero at the saved level, in the saved room.</summary>
+    protected void StartRoom(string hero, int level = 1, int room = 0, int exp = 0)
+    {
+        WriteSave("byBin", "{\"gold\":5,\"room\":" + room + ",\"choosename\":\"" + hero + "\"}");
+        WriteSave("save" + hero, "{\"Level\":" + level + ",\"Exp\":" + exp + "}");
+        Do("load Room", "wait 0.2");
+    }
+
+    /// <summary>Lets the game run a tenth of a second at a time until the condition holds.</summary>
+    protected static void WaitUntil(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; !condition(); t += 0.1f)
+        {
+            Assert.True(t < seconds, "waited " + seconds + " s");
+            Host.RunSeconds(0.1f);
+        }
+    }
+
+    protected static T[] All<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>();
+
     protected static string State(string path) => Find<Animator>(path).GetCurrentAnimatorClipInfo(0).Select(i => i.clip.name).FirstOrDefault();
 }

@@ -56,8 +56,8 @@ namespace UnityEngine
 
         void Enter(string name)
         {
-            // A trigger without a clip makes no transition.
-            if (!clips.TryGetValue(name, out AnimationClip clip)) return;
+            // A trigger without a clip makes no transition, and a clip still playing is not restarted.
+            if (!clips.TryGetValue(name, out AnimationClip clip) || (clip == current && clipTime < clip.length)) return;
             if (current != null)
             {
                 foreach (AnimationEvent e in current.events.Where(e => e.colliderChild != null && e.colliderOn)) SwitchCollider(e.colliderChild, false);

@@ -11,7 +11,13 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string objectName;
+        /// <summary>A component's name is its object's.</summary>
+        public string name
+        {
+            get => this is Component c ? c.gameObject?.name : objectName;
+            set { if (this is Component c) c.gameObject.name = value; else objectName = value; }
+        }
         internal bool destroyed;
 
         internal virtual bool Alive => !destroyed;
