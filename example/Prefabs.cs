@@ -75,7 +75,7 @@ namespace Example
             vars.player.Add(Hero<PlayerDiaochan>("Diaochan", 0.458f, 0.708f, 0.875f, 1.042f, skThree: "SkThree"));
             vars.enemy.Add(Enemy<EnemyDumplings>("Dumplings", 2f));
             vars.enemy.Add(Enemy<EnemyPillow>("Pillow", 2f));
-            vars.enemy.Add(Enemy<EnemyBoomPepper>("BoomPepper", 3f));
+            vars.enemy.Add(Enemy<EnemyBoomPepper>("BoomPepper", 5f, drag: 1.5f));
             vars.enemy.Add(Enemy<EnemyShoes>("Shoes", 3f));
             vars.enemy.Add(Enemy<EnemyPen>("Pen", 1.5f));
             vars.boss.Add(Boss());
@@ -128,12 +128,12 @@ namespace Example
             return hero;
         }
 
-        static GameObject Enemy<T>(string name, float speed) where T : EnemyFather, new()
+        static GameObject Enemy<T>(string name, float speed, float drag = 3) where T : EnemyFather, new()
         {
             GameObject enemy = Node(name);
             enemy.tag = "Enemy";
             enemy.layer = EnemyBodyLayer;
-            Body(enemy, 2, 3);
+            Body(enemy, 2, drag);
             Box(enemy, 1, 1.5f);
             Animator anim = Add<Animator>(enemy);
             Add<T>(enemy, e => e.moveSpeed = speed);

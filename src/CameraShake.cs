@@ -18,6 +18,11 @@ public class CameraShake : MonoBehaviour
     /// </summary>
     public void Shake(float level, float t)
     {
+        // A shorter shake does not cut a longer one short.
+        if (t < time)
+        {
+            return;
+        }
         shakeLevel = level;
         shakeTime = t;
         time = t;
