@@ -17,7 +17,7 @@ public class EnemyBoomPepper : EnemyFather
     }
     private void Update()
     {
-        if (!isHurt || !isDie || !isAttack || !roomManager.Pause)
+        if (!isHurt && !isDie && !isAttack && !roomManager.Pause)
         {
             Move();
         }

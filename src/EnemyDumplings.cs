@@ -12,7 +12,7 @@ public class EnemyDumplings : EnemyFather
 
     private void Update()
     {
-        if (!isHurt || !isDie || !isAttack || !roomManager.Pause)
+        if (!isHurt && !isDie && !isAttack && !roomManager.Pause)
         {
             Move();
         }

@@ -17,7 +17,7 @@ public class EnemyPillow : EnemyFather
     }
     private void Update()
     {
-        if (!isHurt || !isDie || !isAttack || !roomManager.Pause)
+        if (!isHurt && !isDie && !isAttack && !roomManager.Pause)
         {
             Move();
         }

@@ -14,7 +14,7 @@ public class EnemyShoes : EnemyFather
     }
     private void Update()
     {
-        if (!isHurt || !isDie || !isAttack || !roomManager.Pause)
+        if (!isHurt && !isDie && !isAttack && !roomManager.Pause)
         {
             Move();
         }

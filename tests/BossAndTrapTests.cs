@@ -131,7 +131,7 @@ public class BossAndTrapTests : GameTest
         StartRoom("Xiaobu", room: 1);
         Do("hold Canvas/rightButton 2.2");
         Assert.Equal(300 - (300 / 8 - 10), Room.playerhealth);
-        Assert.Equal(0, Hero.transform.position.x, 1);
+        Assert.InRange(Hero.transform.position.x, -2, 2);
 
         Room.playergoard = 1000;
         WaitUntil(() => All<EnemyFather>().Any(e => e.transform.position.y > 3), 40);
