@@ -49,9 +49,7 @@ public class BossAndTrapTests : GameTest
     [Fact]
     public void TheBossFiresAHomingPepperAndRainsRedEnvelopes()
     {
-        StartRoom("Xiaobu");
-        Room.killNum = 3;
-        Room.playergoard = 1000;
+        StartWithBoss();
         WaitUntil(() => All<Pepper>().Any(), 60);
         Pepper pepper = All<Pepper>().Single();
         Room.playergoard = 10;
@@ -72,11 +70,7 @@ public class BossAndTrapTests : GameTest
     [Fact]
     public void TheBossResistsWhileAttackingAndItsDeathClearsTheFloor()
     {
-        StartRoom("Xiaobu");
-        Room.killNum = 3;
-        Room.playergoard = 1000;
-        Do("wait 0.2");
-        BossPepperKing boss = All<BossPepperKing>().Single();
+        BossPepperKing boss = StartWithBoss();
         WaitUntil(() => State("PepperKing(Clone)") == "PepperKing_attack", 30);
         boss.Hit(500, Hero.transform, 0, 0);
         Assert.Contains("抵抗", Tips());

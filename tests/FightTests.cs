@@ -190,7 +190,7 @@ public class FightTests : GameTest
         Assert.Equal(1, Room.killNum);
         Assert.Equal(1, Room.playerexp);
         Assert.InRange(Room.playerblue, 4, hits + 2);
-        Assert.Single(All<Rigidbody2D>(), b => new[] { "Gold", "Soda", "Drug", "Pill" }.Contains(b.tag));
+        Assert.Single(All<Rigidbody2D>(), b => new[] { "Gold", "Soda", "Drug", "Pill" }.Contains(b.gameObject.tag));
     }
 
     [Fact]
@@ -203,7 +203,7 @@ public class FightTests : GameTest
         foreach (GameObject prop in vars.Prop) Object.Instantiate(prop, Hero.transform.position, Quaternion.identity);
         Do("wait 0.1");
         Assert.Equal((6, 50, 300, 3), (Room.goldnum, Room.playerblue, Room.playerhealth, Room.playerexp));
-        Assert.DoesNotContain(All<Rigidbody2D>(), b => b.tag == "Gold" || b.tag == "Pill");
+        Assert.DoesNotContain(All<Rigidbody2D>(), b => b.gameObject.tag == "Gold" || b.gameObject.tag == "Pill");
 
         Room.playerhealth = 100;
         Object.Instantiate(vars.Prop[2], Hero.transform.position, Quaternion.identity);

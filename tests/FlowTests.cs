@@ -56,11 +56,7 @@ public class FlowTests : GameTest
     [Fact]
     public void ClearingTheFloorLeadsToTheNextRoomWithItsOwnBoss()
     {
-        StartRoom("Xiaobu");
-        Room.killNum = 3;
-        Room.playergoard = 1000;
-        Do("wait 0.2");
-        BossPepperKing boss = All<BossPepperKing>().Single();
+        BossPepperKing boss = StartWithBoss();
         WaitUntil(() => State("PepperKing(Clone)") != "PepperKing_attack", 30);
         boss.Hit(5000, Hero.transform, 0, 0);
         Do("wait 1.2");

@@ -56,6 +56,16 @@ public abstract class GameTest : IDisposable
         Do("load Room", "wait 0.2");
     }
 
+    /// <summary>Starts the room as Xiaobu, out of the enemies' reach, with maxKill reached and the boss come.</summary>
+    protected BossPepperKing StartWithBoss()
+    {
+        StartRoom("Xiaobu");
+        Room.killNum = 3;
+        Room.playergoard = 1000;
+        Do("wait 0.2");
+        return UnityEngine.Object.FindObjectsOfType<BossPepperKing>().Single();
+    }
+
     /// <summary>Lets the game run a tenth of a second at a time until the condition holds.</summary>
     protected static void WaitUntil(Func<bool> condition, float seconds)
     {

@@ -49,7 +49,6 @@ namespace UnityEngine
         public void Play(string stateName) => Enter(stateName);
         public void SetTrigger(string name) => Enter(name);
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
             current == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = current } };

@@ -48,11 +48,11 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 behaviours.Add(mb);
-                if (c.gameObject.inScene && !building && c.gameObject.activeInHierarchy) Awake(mb);
+                if (c.gameObject.inScene && !building) Awake(mb);
             }
         }
 
-        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(o => o.Alive && o.inScene && o.activeInHierarchy).ToList();
+        internal static IEnumerable<GameObject> SceneObjects() => objects.Where(o => o.Alive && o.inScene).ToList();
 
         internal static IEnumerable<T> Live<T>() where T : Behaviour =>
             SceneObjects().SelectMany(o => o.components).OfType<T>().Where(c => c.enabled && c.Alive).ToList();
@@ -89,7 +89,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
             {
-                if (mb.enabled && mb.Alive && go.activeInHierarchy) Call(mb, name, arg);
+                if (mb.enabled && mb.Alive) Call(mb, name, arg);
             }
         }
 
@@ -102,7 +102,7 @@ namespace UnityEngine
 
         internal static void AwakeAll(GameObject go)
         {
-            if (!go.inScene || building || !go.activeInHierarchy) return;
+            if (!go.inScene || building) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList()) Awake(mb);
             foreach (Transform child in go.transform.children.ToList()) AwakeAll(child.gameObject);
         }
@@ -130,7 +130,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(map.Count == 0 ? original.name + "(Clone)" : original.name, true) { tag = original.tag, layer = original.layer, active = original.active };
+            GameObject go = new GameObject(map.Count == 0 ? original.name + "(Clone)" : original.name, true) { tag = original.tag, layer = original.layer };
             map[original] = go;
             foreach (Component c in original.components)
             {
@@ -220,7 +220,7 @@ namespace UnityEngine
             bool more;
             try
             {
-                more = co.owner.Alive && co.owner.gameObject.activeInHierarchy && co.routine.MoveNext();
+                more = co.owner.Alive && co.routine.MoveNext();
             }
             catch (Exception e)
             {
@@ -264,7 +264,7 @@ namespace UnityEngine
             foreach (var inv in invokes.Where(i => Now >= i.at - 1e-6).ToList())
             {
                 invokes.Remove(inv);
-                if (inv.target.Alive && inv.target.gameObject.activeInHierarchy) Call(inv.target, inv.method);
+                if (inv.target.Alive) Call(inv.target, inv.method);
             }
         }
 

@@ -38,7 +38,6 @@ namespace UnityEngine
 
         /// <summary>Clone under parent, keeping the original's local values.</summary>
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent, null, Quaternion.identity);
-        public static GameObject Instantiate(GameObject original) => Engine.Clone(original, null, null, Quaternion.identity);
         /// <summary>Clone placed in the world at position and rotation.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, rotation);
 
@@ -53,7 +52,6 @@ namespace UnityEngine
     {
         public string tag = "Untagged";
         public int layer;
-        internal bool active = true;
         internal bool inScene;
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; internal set; }
@@ -73,15 +71,6 @@ namespace UnityEngine
         {
             c.gameObject = this;
             components.Add(c);
-        }
-
-        public bool activeSelf => active;
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-        public void SetActive(bool value)
-        {
-            active = value;
-            if (value) Engine.AwakeAll(this);
         }
 
         public T AddComponent<T>() where T : Component, new()
@@ -149,11 +138,9 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         internal override bool Alive => !destroyed && gameObject != null && !gameObject.destroyed;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public bool CompareTag(string t) => gameObject.CompareTag(t);
 
         /// <summary>Gives a clone its own copy of state that a shallow copy would share.</summary>
         internal virtual void OnClone() { }
@@ -169,7 +156,7 @@ namespace UnityEngine
 
         internal override void OnClone() { children = new List<Transform>(); }
 
-        public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 position
         {
@@ -183,9 +170,9 @@ namespace UnityEngine
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 s = lossyScale;
             Vector3 q = Quaternion.Inverse(rotation) * (p - position);
@@ -214,7 +201,6 @@ namespace UnityEngine
             localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, scale.z / ps.z);
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         /// <summary>A child by name or by a relative path "a/b".</summary>
@@ -306,10 +292,9 @@ namespace UnityEngine
     {
         public static float deltaTime { get; internal set; } = 1f / 60;
         public static float fixedDeltaTime => 0.02f;
-        public static float time => (float)Engine.Now;
     }
 
-    public enum KeyCode { None, Space, H, J, K, L }
+    public enum KeyCode { Space, H, J, K, L }
 
     public static class Input
     {

@@ -12,10 +12,10 @@ namespace UnityEngine
         public float angularVelocity;
         public float gravityScale = 1;
         public float drag;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force) { velocity += force * (Time.fixedDeltaTime / mass); }
-        public void AddTorque(float torque) { angularVelocity += torque * Time.fixedDeltaTime / mass * Mathf.Rad2Deg; }
+        // Mass is 1: a force changes velocity by force × 0.02.
+        public void AddForce(Vector2 force) { velocity += force * Time.fixedDeltaTime; }
+        public void AddTorque(float torque) { angularVelocity += torque * Time.fixedDeltaTime * Mathf.Rad2Deg; }
     }
 
     public class Collider2D : Behaviour
@@ -77,8 +77,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct LayerMask
