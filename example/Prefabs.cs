@@ -80,8 +80,8 @@ namespace Example
             vars.enemy.Add(Enemy<EnemyPen>("Pen", 1.5f));
             vars.boss.Add(Boss());
             vars.bossIcon.AddRange(Sprites("icon_pepperking"));
-            vars.room_num.Add(Room("Room1", totemX: 5, dianX: -14));
-            vars.room_num.Add(Room("Room2", totemX: -5, dianX: 11));
+            vars.room_num.Add(Room("Room1", totemX: 5, dianX: -14, platformX: -4));
+            vars.room_num.Add(Room("Room2", totemX: -5, dianX: 11, platformX: 4));
             GameObject hurt = Node("HurtText");
             Add<TextMesh>(Node("Text", hurt.transform));
             vars.hurtText.Add(hurt);
@@ -109,7 +109,7 @@ namespace Example
             GameObject hero = Node(name);
             hero.tag = "Player";
             hero.layer = PlayerLayer;
-            Body(hero, 2, 3);
+            Body(hero, 1, 2);
             Add<CapsuleCollider2D>(hero, c => c.size = new Vector2(1, 2));
             Animator anim = Add<Animator>(hero);
             Add<T>(hero);
@@ -198,13 +198,13 @@ namespace Example
             return ball;
         }
 
-        /// <summary>A room: playerPoint, ground and walls, a floor below that removes what falls, the
-        /// two traps, and the EnemyManager with its three points.</summary>
-        static GameObject Room(string name, float totemX, float dianX)
+        /// <summary>A room: playerPoint, ground, walls and a platform above the enemies' heads, a floor
+        /// below that removes what falls, the two traps, and the EnemyManager with its three points.</summary>
+        static GameObject Room(string name, float totemX, float dianX, float platformX)
         {
             GameObject room = Node(name);
             Node("playerPoint", room.transform, 0, 0);
-            foreach (var (part, x, y, w, h) in new[] { ("ground", 0f, -3f, 36f, 2f), ("leftWall", -17f, 5f, 2f, 14f), ("rightWall", 17f, 5f, 2f, 14f) })
+            foreach (var (part, x, y, w, h) in new[] { ("ground", 0f, -3f, 36f, 2f), ("leftWall", -17f, 5f, 2f, 14f), ("rightWall", 17f, 5f, 2f, 14f), ("platform", platformX, 0.2f, 3f, 0.2f) })
             {
                 GameObject wall = Node(part, room.transform, x, y);
                 wall.layer = GroundLayer;

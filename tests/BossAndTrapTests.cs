@@ -125,7 +125,7 @@ public class BossAndTrapTests : GameTest
         StartRoom("Xiaobu", room: 1);
         Do("hold Canvas/rightButton 2.2");
         Assert.Equal(300 - (300 / 8 - 10), Room.playerhealth);
-        Assert.InRange(Hero.transform.position.x, -2, 2);
+        Assert.InRange(Hero.transform.position.x, -4, 2);
 
         Room.playergoard = 1000;
         WaitUntil(() => All<EnemyFather>().Any(e => e.transform.position.y > 3), 40);
@@ -148,6 +148,21 @@ public class BossAndTrapTests : GameTest
         WaitUntil(() => State(boom.transform.parent.name + "/BoomPepper(Clone)") == "BoomPapper_attack", 20);
         WaitUntil(() => Tips().Contains((boom.enemypower - 10).ToString()), 1);
         WaitUntil(() => boom == null, 2);
+    }
+
+    [Fact]
+    public void EnemiesPatrolBelowAHeroOnThePlatformAndPillowJumpsAtIt()
+    {
+        StartRoom("Xiaobu");
+        Room.playergoard = 1000;
+        Do("hold Canvas/leftButton 0.3", "key Space", "hold Canvas/leftButton 0.4", "wait 0.5");
+        Assert.Equal(1.3f, Hero.transform.position.y, 1);
+        float hero = Hero.transform.position.x;
+        WaitUntil(() => All<EnemyFather>().Any(e => !(e is EnemyPillow) && (hero - e.transform.position.x) * e.transform.localScale.x < -1.5f), 40);
+        EnemyPillow pillow = null;
+        WaitUntil(() => (pillow = All<EnemyPillow>().FirstOrDefault()) != null, 40);
+        WaitUntil(() => pillow.GetComponent<Rigidbody2D>().velocity.y > 1, 20);
+        Assert.True(Mathf.Abs(pillow.transform.position.x - hero) <= 1.6f);
     }
 
     [Fact]

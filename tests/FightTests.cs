@@ -39,11 +39,11 @@ public class FightTests : GameTest
         Assert.InRange(Hero.transform.position.x, -2.7f, -2.4f);
         Assert.Equal(-1, Hero.transform.localScale.x);
         Do("key Space", "wait 0.15");
-        float up = Hero.transform.position.y;
-        Assert.True(up > 0);
-        Do("key Space", "wait 0.5");
-        Assert.True(Hero.transform.position.y < up);
-        Do("wait 1", "click Canvas/upButton", "wait 0.15");
+        Assert.True(Hero.transform.position.y > 0);
+        float rising = Hero.GetComponent<Rigidbody2D>().velocity.y;
+        Do("key Space");
+        Assert.True(Hero.GetComponent<Rigidbody2D>().velocity.y < rising);
+        Do("wait 2", "click Canvas/upButton", "wait 0.15");
         Assert.True(Hero.transform.position.y > 0);
 
         Do("wait 1", "hold Canvas/rightButton 2.3", "wait 1");
