@@ -59,7 +59,7 @@ namespace Example
                         return;
                     }
                     hold.press();
-                    Host.RunSeconds(float.Parse(words[2], CultureInfo.InvariantCulture));
+                    RunSeconds(words[2]);
                     hold.release();
                     break;
                 case "key":
@@ -71,7 +71,7 @@ namespace Example
                     Host.PressKey(key);
                     break;
                 case "wait":
-                    Host.RunSeconds(float.Parse(arg, CultureInfo.InvariantCulture));
+                    RunSeconds(arg);
                     return;
                 case "load":
                     SceneManager.LoadScene(arg);
@@ -86,6 +86,9 @@ namespace Example
             }
             Host.RunFrames(FramesPerCommand);
         }
+
+        /// <summary>Runs the frames of that many seconds, 60 a second.</summary>
+        static void RunSeconds(string seconds) => Host.RunFrames((int)Math.Ceiling(float.Parse(seconds, CultureInfo.InvariantCulture) * 60 - 1e-4));
 
         static void Click(string path)
         {

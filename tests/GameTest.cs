@@ -72,7 +72,7 @@ public abstract class GameTest : IDisposable
         for (float t = 0; !condition(); t += 0.1f)
         {
             Assert.True(t < seconds, "waited " + seconds + " s");
-            Host.RunSeconds(0.1f);
+            Game.Do("wait 0.1");
         }
     }
 

@@ -21,7 +21,6 @@ namespace UnityEngine
         {
             for (int i = 0; i < frames; i++) Engine.Frame();
         }
-        public static void RunSeconds(float seconds) => RunFrames((int)Math.Ceiling(seconds * 60 - 1e-4));
     }
 
     internal static class Engine

@@ -115,6 +115,6 @@ namespace UnityEngine
         /// <summary>The int overload excludes max.</summary>
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
         /// <summary>The float overload includes max.</summary>
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + random.Next(0, (1 << 24) + 1) / (float)(1 << 24) * (max - min);
     }
 }
