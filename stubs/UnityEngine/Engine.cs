@@ -27,7 +27,6 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour target, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
         static readonly List<(Object target, double at)> timedDestroys = new List<(Object, double)>();
@@ -44,11 +43,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (c is MonoBehaviour mb)
-            {
-                behaviours.Add(mb);
-                if (c.gameObject.inScene && !building) Awake(mb);
-            }
+            if (c is MonoBehaviour mb && c.gameObject.inScene && !building) Awake(mb);
         }
 
         internal static IEnumerable<GameObject> SceneObjects() => objects.Where(o => o.Alive && o.inScene).ToList();
@@ -74,8 +69,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
-                if (result is IEnumerator routine) StartCoroutine(mb, routine);
+                m.Invoke(mb, m.GetParameters().Length == 1 ? new[] { arg } : null);
             }
             catch (TargetInvocationException e)
             {
@@ -142,10 +136,6 @@ namespace UnityEngine
                 if (copy is Transform t) go.transform = t;
             }
             objects.Add(go);
-            foreach (Component c in go.components)
-            {
-                if (c is MonoBehaviour mb) behaviours.Add(mb);
-            }
             foreach (Transform child in original.transform.children)
             {
                 if (!child.Alive) continue;
@@ -315,7 +305,6 @@ namespace UnityEngine
             foreach (Object o in destroyQueue.ToList()) DestroyNow(o);
             destroyQueue.Clear();
             objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => !b.Alive);
             if (sceneToLoad != null) LoadNow();
         }
 
@@ -327,7 +316,6 @@ namespace UnityEngine
             sceneToLoad = null;
             foreach (GameObject go in objects.Where(o => o.inScene).ToList()) MarkDestroyed(go);
             objects.RemoveAll(o => o.destroyed);
-            behaviours.RemoveAll(b => !b.Alive);
             coroutines.Clear();
             invokes.Clear();
             timedDestroys.Clear();
