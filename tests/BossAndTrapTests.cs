@@ -30,7 +30,7 @@ public class BossAndTrapTests : GameTest
     }
 
     [Fact]
-    public void ThePepperKingComesAtMaxKillWithItsBar()
+    public void ThePepperKingComesAtMaxKillWithItsBarAndJumpsTowardTheHero()
     {
         StartRoom("Xiaobu");
         Room.playergoard = 1000;
@@ -44,6 +44,10 @@ public class BossAndTrapTests : GameTest
         Assert.Equal("icon_pepperking", Find<Image>("BossPanel/bossIcon").sprite.name);
         Assert.Equal("1200", TextOf("BossPanel/redSlider/redText"));
         Assert.Equal(1f, Find<Slider>("BossPanel/redSlider").value);
+
+        Rigidbody2D body = boss.GetComponent<Rigidbody2D>();
+        WaitUntil(() => body.velocity.y > 1, 60);
+        Assert.True(body.velocity.x * (Hero.transform.position.x - boss.transform.position.x) > 0);
     }
 
     [Fact]
