@@ -38,7 +38,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>World box: centre and half extents.</summary>
+        /// <summary>World box: its lower-left and upper-right corners.</summary>
         internal (Vector2 min, Vector2 max) Box()
         {
             Vector3 s = transform.lossyScale;
