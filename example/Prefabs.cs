@@ -44,6 +44,10 @@ namespace Example
             return clip;
         }
 
+        /// <summary>The event of a skill's clip at half its length, if the skill has one.</summary>
+        static (float, string)[] Halfway(float length, string function) =>
+            function == null ? new (float, string)[0] : new[] { (length / 2, function) };
+
         static BoxCollider2D Box(GameObject go, float w, float h, bool trigger = false, bool on = true) =>
             Add<BoxCollider2D>(go, c => { c.size = new Vector2(w, h); c.isTrigger = trigger; c.enabled = on; });
 
@@ -122,8 +126,8 @@ namespace Example
             }
             anim.AddClip("attacking", HitClip(name + "_attack", attack, "attackColl"));
             anim.AddClip("skill_one", HitClip(name + "_skill_one", one, "skillOneColl"));
-            anim.AddClip("skill_two", skTwo == null ? HitClip(name + "_skill_two", two, "skillTwoColl") : HitClip(name + "_skill_two", two, "skillTwoColl", (two / 2, skTwo)));
-            anim.AddClip("skill_three", skThree == null ? HitClip(name + "_skill_three", three, "skillThreeColl") : HitClip(name + "_skill_three", three, "skillThreeColl", (three / 2, skThree)));
+            anim.AddClip("skill_two", HitClip(name + "_skill_two", two, "skillTwoColl", Halfway(two, skTwo)));
+            anim.AddClip("skill_three", HitClip(name + "_skill_three", three, "skillThreeColl", Halfway(three, skThree)));
             anim.AddClip("dieing", Clip(name + "_die", 1f));
             return hero;
         }
@@ -140,7 +144,9 @@ namespace Example
             GameObject attack = Node("EnemyAttack", enemy.transform, 1, 0);
             Add<PolygonCollider2D>(attack, c => { c.points = new[] { new Vector2(-1, -1), new Vector2(1, 1) }; c.isTrigger = true; c.enabled = false; });
             Add<EnemyAttack>(attack);
-            anim.AddClip("attacking", name == "Pen" ? HitClip(name + "_attack", 0.6f, "EnemyAttack", (0.1f, "Attack"), (0.6f, "AttackTimer")) : HitClip(name + "_attack", 0.6f, "EnemyAttack", (0.6f, "AttackTimer")));
+            AnimationClip attacking = HitClip(name + "_attack", 0.6f, "EnemyAttack", (0.6f, "AttackTimer"));
+            if (name == "Pen") attacking.AddEvent(new AnimationEvent { time = 0.1f, functionName = "Attack" });
+            anim.AddClip("attacking", attacking);
             anim.AddClip("hurting", Clip(name + "_hurt", 0.3f, (0.3f, "HurtTimer")));
             anim.AddClip("isDie", Clip(name + "_die", 0.5f, (0.5f, "DieTimer")));
             anim.AddClip("BoomPapper_attack", HitClip("BoomPapper_attack", 1.792f, "EnemyAttack"));

@@ -37,8 +37,8 @@ public abstract class GameTest : IDisposable
 
     /// <summary>The texts of the tips and hurt texts now shown.</summary>
     protected static string[] Tips() =>
-        UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.gameObject.name == "Tip(Clone)").Select(t => t.text)
-            .Concat(UnityEngine.Object.FindObjectsOfType<TextMesh>().Select(t => t.text)).ToArray();
+        All<Text>().Where(t => t.gameObject.name == "Tip(Clone)").Select(t => t.text)
+            .Concat(All<TextMesh>().Select(t => t.text)).ToArray();
 
     protected string SaveFile(string name) => File.ReadAllText(Path.Combine(saves, name + ".txt"));
 
@@ -63,7 +63,7 @@ public abstract class GameTest : IDisposable
         Room.killNum = 3;
         Room.playergoard = 1000;
         Do("wait 0.2");
-        return UnityEngine.Object.FindObjectsOfType<BossPepperKing>().Single();
+        return All<BossPepperKing>().Single();
     }
 
     /// <summary>Lets the game run a tenth of a second at a time until the condition holds.</summary>

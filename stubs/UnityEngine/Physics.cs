@@ -107,7 +107,8 @@ namespace UnityEngine
         {
             float dt = Time.fixedDeltaTime;
             List<Collider2D> colliders = Engine.Live<Collider2D>().ToList();
-            List<Collider2D> solid = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == null).ToList();
+            Dictionary<Collider2D, Rigidbody2D> bodyOf = colliders.ToDictionary<Collider2D, Collider2D, Rigidbody2D>(c => c, c => c.attachedRigidbody, ReferenceEqualityComparer.Instance);
+            List<Collider2D> solid = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
             foreach (Rigidbody2D rb in Engine.SceneObjects().Select(o => o.GetComponent<Rigidbody2D>()).Where(r => r != null).ToList())
             {
                 rb.velocity += new Vector2(0, -9.81f * rb.gravityScale * dt);
@@ -117,7 +118,7 @@ namespace UnityEngine
                 {
                     rb.transform.rotation = rb.transform.rotation * Quaternion.AngleAxis(rb.angularVelocity * dt, Vector3.forward);
                 }
-                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && c.attachedRigidbody == rb))
+                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && ReferenceEquals(bodyOf[c], rb)))
                 {
                     foreach (Collider2D wall in solid) PushOut(rb, own, wall);
                 }
@@ -130,7 +131,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody2D ra = bodyOf[a], rb = bodyOf[b];
                     if ((ra == null && rb == null) || ReferenceEquals(ra, rb) || !Overlap(a, b, Touch)) continue;
                     now.Add((a, b));
                     if (!contacts.Contains((a, b))) entered.Add((a, b));
