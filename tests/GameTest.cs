@@ -10,6 +10,8 @@ using Xunit;
 
 /// <summary>
 /// Each test gets a fresh save folder and a seeded random, and plays through the example's scenes.
+/// The previous test's scene is left first (the config scene draws no random numbers), so it can't
+/// draw from the seeded random in its last frame.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,6 +20,7 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Game.Setup(saves);
+        Do("load " + Game.ConfigScene);
         UnityEngine.Random.InitState(7);
     }
 
