@@ -5,15 +5,6 @@ using Xunit;
 
 public class BossAndTrapTests : GameTest
 {
-    static Transform Camera => GameObject.Find("Main Camera").transform;
-
-    static T Near<T>(float seconds, float range = 2) where T : Component
-    {
-        T found = null;
-        WaitUntil(() => (found = All<T>().FirstOrDefault(e => Mathf.Abs(e.transform.position.x - Hero.transform.position.x) < range)) != null, seconds);
-        return found;
-    }
-
     /// <summary>The hero faces the nearest enemy and strikes until it has died.</summary>
     static void KillNearestEnemy()
     {

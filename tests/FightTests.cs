@@ -5,8 +5,6 @@ using Xunit;
 
 public class FightTests : GameTest
 {
-    static Transform Camera => GameObject.Find("Main Camera").transform;
-
     [Theory]
     [InlineData("Xiaobu", "猪小布", 445, 79, 15, 0)]
     [InlineData("Dali", "猪大力", 415, 75, 17, 1)]
@@ -81,8 +79,7 @@ public class FightTests : GameTest
     {
         StartRoom("Dali");
         Room.playergoard = 1000;
-        EnemyFather enemy = null;
-        WaitUntil(() => (enemy = All<EnemyFather>().FirstOrDefault(e => Mathf.Abs(e.transform.position.x) < 2)) != null, 12);
+        EnemyFather enemy = Near<EnemyFather>(12);
         float side = Mathf.Abs(enemy.transform.position.x);
         Do("hold " + (enemy.transform.position.x > 0 ? "Canvas/leftButton" : "Canvas/rightButton") + " 0.05", "key L", "wait 1");
         Assert.Equal(85, Room.playerblue);
@@ -172,8 +169,7 @@ public class FightTests : GameTest
     {
         StartRoom("Xiaobu");
         Room.playergoard = 1000;
-        EnemyFather enemy = null;
-        WaitUntil(() => (enemy = All<EnemyFather>().FirstOrDefault(e => Mathf.Abs(e.transform.position.x) < 2)) != null, 12);
+        EnemyFather enemy = Near<EnemyFather>(12);
         if (enemy.transform.position.x < 0) Do("hold Canvas/leftButton 0.05");
         Room.playerblue = 0;
         int health = enemy.enemyhealth;

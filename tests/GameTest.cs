@@ -69,6 +69,16 @@ public abstract class GameTest : IDisposable
         return All<BossPepperKing>().Single();
     }
 
+    protected static Transform Camera => GameObject.Find("Main Camera").transform;
+
+    /// <summary>Waits until an object of type T is within range of the hero, and returns it.</summary>
+    protected static T Near<T>(float seconds, float range = 2) where T : Component
+    {
+        T found = null;
+        WaitUntil(() => (found = All<T>().FirstOrDefault(e => Mathf.Abs(e.transform.position.x - Hero.transform.position.x) < range)) != null, seconds);
+        return found;
+    }
+
     /// <summary>Lets the game run a tenth of a second at a time until the condition holds.</summary>
     protected static void WaitUntil(Func<bool> condition, float seconds)
     {
