@@ -21,10 +21,11 @@ public class SaveGameTests : GameTest
         first.saveDali.Level = 3;
         first.saveYida.Exp = 4;
         first.saveDiaochan.Exp = 5;
-        foreach (string key in new[] { "savePlayer", "saveXiaobu", "saveDali", "saveYida", "saveDiaochan" }) first.ForeverSave(key);
+        string[] keys = new[] { "savePlayer", "saveXiaobu", "saveDali", "saveYida", "saveDiaochan" };
+        foreach (string key in keys) first.ForeverSave(key);
 
         Probe second = NewSave();
-        foreach (string key in new[] { "savePlayer", "saveXiaobu", "saveDali", "saveYida", "saveDiaochan" }) second.ForeverLoad(key);
+        foreach (string key in keys) second.ForeverLoad(key);
         Assert.Equal(new[] { 1, 1, 0, 1, 0, 0 }, second.savePlayer.savePlayer);
         Assert.Equal(2, second.saveXiaobu.Level);
         Assert.Equal(3, second.saveDali.Level);

@@ -109,6 +109,7 @@ namespace UnityEngine
             List<Collider2D> colliders = Engine.Live<Collider2D>().ToList();
             Dictionary<Collider2D, Rigidbody2D> bodyOf = colliders.ToDictionary<Collider2D, Collider2D, Rigidbody2D>(c => c, c => c.attachedRigidbody, ReferenceEqualityComparer.Instance);
             List<Collider2D> solid = colliders.Where(c => !c.isTrigger && bodyOf[c] == null).ToList();
+            ILookup<Rigidbody2D, Collider2D> ownOf = colliders.Where(c => !c.isTrigger && bodyOf[c] != null).ToLookup<Collider2D, Rigidbody2D>(c => bodyOf[c], ReferenceEqualityComparer.Instance);
             foreach (Rigidbody2D rb in Engine.SceneObjects().Select(o => o.GetComponent<Rigidbody2D>()).Where(r => r != null).ToList())
             {
                 rb.velocity += new Vector2(0, -9.81f * rb.gravityScale * dt);
@@ -118,7 +119,7 @@ namespace UnityEngine
                 {
                     rb.transform.rotation = rb.transform.rotation * Quaternion.AngleAxis(rb.angularVelocity * dt, Vector3.forward);
                 }
-                foreach (Collider2D own in colliders.Where(c => !c.isTrigger && ReferenceEquals(bodyOf[c], rb)))
+                foreach (Collider2D own in ownOf[rb])
                 {
                     foreach (Collider2D wall in solid) PushOut(rb, own, wall);
                 }
