@@ -80,7 +80,7 @@ public class BossPepperKing : BossFather
             EnemyJump(1, 1, -1);
         }
         yield return new WaitForSeconds(1.5f);
-        yield return StartCoroutine(Idle());
+        StartCoroutine(Idle());
     }
 
     IEnumerator Attack_A()
@@ -91,7 +91,8 @@ public class BossPepperKing : BossFather
         }
         if (roomManager.Pause)
         {
-            yield return StartCoroutine(Idle());
+            StartCoroutine(Idle());
+            yield break;
         }
         isAttack = true;
         Direction();
@@ -102,7 +103,7 @@ public class BossPepperKing : BossFather
         Instantiate(vars.BossBall[0], this.transform).GetComponent<Pepper>().Power = bosspower;
         // Roughly matches the attack animation length before returning to idle.
         yield return new WaitForSeconds(1.458f);
-        yield return StartCoroutine(Idle());
+        StartCoroutine(Idle());
     }
 
     IEnumerator Attack_B()
@@ -113,7 +114,8 @@ public class BossPepperKing : BossFather
         }
         if (roomManager.Pause)
         {
-            yield return StartCoroutine(Idle());
+            StartCoroutine(Idle());
+            yield break;
         }
         isAttack = true;
         Direction();
@@ -123,7 +125,7 @@ public class BossPepperKing : BossFather
         yield return new WaitForSeconds(0.486f);
         RenerateRed();
         yield return new WaitForSeconds(0.486f);
-        yield return StartCoroutine(Idle());
+        StartCoroutine(Idle());
 
     }
     void RenerateRed()

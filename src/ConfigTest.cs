@@ -82,10 +82,10 @@ public class ConfigTest : MonoBehaviour
             {
 
                 // Empty pieces are dropped, so "a==b" still yields "a" and "b", and anything after
-                // a second "=" is ignored.
+                // a second "=" is ignored. "a=" or a line with no "=" gives an empty value.
                 string[] line_ent = line.Split(new char[1] { '=' }, System.StringSplitOptions.RemoveEmptyEntries);
                 key = line_ent[0].Trim();
-                value = line_ent[1].Trim();
+                value = line_ent.Length > 1 ? line_ent[1].Trim() : "";
 
                 if (value.StartsWith("\""))
                 {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -123,9 +124,9 @@ public class EnemyManager : MonoBehaviour
         int A = int.Parse(enemydata[0]);
         int B = int.Parse(enemydata[1]);
         int C = int.Parse(enemydata[2]);
-        float f1 = float.Parse(enemydata[3]);
-        float f2 = float.Parse(enemydata[4]);
-        float f3 = float.Parse(enemydata[5]);
+        float f1 = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
+        float f2 = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
+        float f3 = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
 
         // Room level 1 gives base stats; each further level adds the increment, e.g. base 10 with
         // 2.5 per level at level 3 gives 15.
@@ -168,9 +169,9 @@ public class EnemyManager : MonoBehaviour
         int A = int.Parse(enemydata[0]);
         int B = int.Parse(enemydata[1]);
         int C = int.Parse(enemydata[2]);
-        float f1 = float.Parse(enemydata[3]);
-        float f2 = float.Parse(enemydata[4]);
-        float f3 = float.Parse(enemydata[5]);
+        float f1 = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
+        float f2 = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
+        float f3 = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
 
         float jiaohealth = A + f1 * (roomManager.roomLevel - 1);
         float jiaopower = B + f2 * (roomManager.roomLevel - 1);

@@ -84,8 +84,9 @@ public class MarketUI : MonoBehaviour
         mainUI.gold -= num;
         mainUI.savePlayer.savePlayer[n] = 1;
         mainUI.SetTip("购买角色成功");
-        // Only ownership is saved at once; the lowered gold is kept until MainUI saves again.
+        // Ownership and the lowered gold are both saved at once.
         mainUI.ForeverSave("savePlayer");
+        mainUI.MainSave();
     }
 
     public void Cargo1(){

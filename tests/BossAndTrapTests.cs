@@ -84,6 +84,26 @@ public class BossAndTrapTests : GameTest
     }
 
     [Fact]
+    public void AnAttackDrawnWhilePausedIsDroppedAndDoesNotStopTheBossDying()
+    {
+        BossPepperKing boss = StartWithBoss();
+        Do("click Canvas/PauseButton");
+        WaitUntil(() => boss.attack_index > 0, 20);
+        Do("wait 0.5");
+        Assert.Empty(All<Pepper>());
+        Assert.Empty(All<Redenvelopes>());
+
+        Do("click PausePanel/StartButton");
+        Rigidbody2D body = boss.GetComponent<Rigidbody2D>();
+        WaitUntil(() => body.velocity.y > 1, 60);
+        Do("wait 1");
+        boss.Hit(1300, Hero.transform, 0, 0);
+        Do("wait 1.5");
+        Assert.True(boss == null);
+        Assert.Empty(All<Pepper>());
+    }
+
+    [Fact]
     public void TheTotemFallsOnAnEnemyAndRollsWhileTheCameraFollowsAndShakes()
     {
         StartRoom("Xiaobu");

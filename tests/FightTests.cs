@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -134,6 +135,8 @@ public class FightTests : GameTest
     [Fact]
     public void EnemiesComeEveryFourSecondsWithStatsOfTheFloor()
     {
+        // The stat increments are read with a dot whatever the culture.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         StartRoom("Xiaobu", level: 2);
         Room.playergoard = 1000;
         Do("wait 3.5");
@@ -142,10 +145,14 @@ public class FightTests : GameTest
         EnemyFather enemy = All<EnemyFather>().Single();
         Assert.StartsWith("point", enemy.transform.parent.name);
         string[] data = Find<EnemyData>("EnemyManager").GetData(enemy.GetType().Name.Substring(5));
-        Assert.Equal((int)(int.Parse(data[0]) + float.Parse(data[3])), enemy.enemyhealth);
-        Assert.Equal((int)(int.Parse(data[1]) + float.Parse(data[4])), enemy.enemypower);
+        Assert.Equal((int)(int.Parse(data[0]) + float.Parse(data[3], CultureInfo.InvariantCulture)), enemy.enemyhealth);
+        Assert.Equal((int)(int.Parse(data[1]) + float.Parse(data[4], CultureInfo.InvariantCulture)), enemy.enemypower);
+        Assert.Equal((int)(int.Parse(data[2]) + float.Parse(data[5], CultureInfo.InvariantCulture)), enemy.enemygoard);
         Do("wait 4");
         Assert.Equal(2, All<EnemyFather>().Length);
+        Room.killNum = 3;
+        Do("wait 0.2");
+        Assert.Equal((int)(1200 + 391.91f), All<BossPepperKing>().Single().bosshealth);
     }
 
     [Fact]

@@ -15,12 +15,16 @@ public class FlowTests : GameTest
         Assert.Equal(new[] { "暂停游戏", "等级：1", "生命力：300", "经验：0", "攻击力：50", "防御力：10" },
             new[] { "gameText", "levelText", "healthText", "expText", "powerText", "goardText" }.Select(t => TextOf("PausePanel/" + t)));
         EnemyFather enemy = All<EnemyFather>().Single();
+        // One of each kind joins it while paused.
+        foreach (GameObject kind in ManagerVars.GetManagerVars().enemy) Object.Instantiate(kind, Find<EnemyManager>("EnemyManager").point3);
+        EnemyFather[] enemies = All<EnemyFather>();
+        float[] enemiesX = enemies.Select(e => e.transform.position.x).ToArray();
         float enemyX = enemy.transform.position.x, time = Room.playTime;
         Do("hold Canvas/rightButton 0.5", "key J", "wait 5");
         Assert.Equal(0, Hero.transform.position.x, 2);
         Assert.False(Hero.isattack);
-        Assert.Equal(enemyX, enemy.transform.position.x);
-        Assert.Single(All<EnemyFather>());
+        Assert.Equal(enemiesX, enemies.Select(e => e.transform.position.x));
+        Assert.Equal(6, All<EnemyFather>().Length);
         Assert.Equal(time, Room.playTime);
 
         Do("click PausePanel/StartButton");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -98,6 +99,7 @@ public class MenuTests : GameTest
         Assert.Contains("购买角色成功", Tips());
         Assert.Equal(40, Main.gold);
         Assert.Contains("[1,1,0,0,0,0]", SaveFile("savePlayer"));
+        Assert.Contains("\"gold\":40", SaveFile("byBin"));
 
         Do("click Canvas/MarketPanel/Cargo1");
         Assert.Contains("已拥有该角色", Tips());
@@ -147,12 +149,27 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void TheConfigSceneReadsSectionsAndUnquotedValues()
+    public void TheConfigSceneReadsSectionsUnquotedAndEmptyValues()
     {
         Do("load ConfigScene");
         Assert.Equal("读取成功level=1", TextOf("Text"));
         ConfigTest config = Object.FindObjectsOfType<ConfigTest>().Single();
         Assert.Equal("猪小布", config.dic["Player"]["name"]);
+        Assert.Equal("1200", config.dic["Enemy"]["health"]);
+
+        string path = Path.Combine(Application.streamingAssetsPath, "playerData.txt"), shipped = File.ReadAllText(path);
+        try
+        {
+            File.WriteAllText(path, "[Player]\nname=\nlevel=1\nnote\n[Enemy]\nhealth=1200\n");
+            Do("load ConfigScene");
+        }
+        finally
+        {
+            File.WriteAllText(path, shipped);
+        }
+        config = Object.FindObjectsOfType<ConfigTest>().Single();
+        Assert.Equal("", config.dic["Player"]["name"]);
+        Assert.Equal("", config.dic["Player"]["note"]);
         Assert.Equal("1200", config.dic["Enemy"]["health"]);
     }
 }
