@@ -36,7 +36,10 @@ public class Pepper : MonoBehaviour
     private void Update()
     {
         upTime = upTime - Time.deltaTime;
-        transform.position = transform.position + Vector3.up * Time.deltaTime * upSpeed;
+        if (upTime > 0)
+        {
+            transform.position = transform.position + Vector3.up * Time.deltaTime * upSpeed;
+        }
         // F makes sure the launch happens only once.
         if (upTime <= 0 && F == true)
         {

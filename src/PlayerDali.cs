@@ -78,9 +78,7 @@ public class PlayerDali : PlayerFather
     IEnumerator SkTwo(){
         float t = 2;
         while(true){
-            // Uses fixedDeltaTime while yielding once per frame, so the real duration depends on
-            // the frame rate, not fixed steps.
-            t -= Time.fixedDeltaTime;
+            t -= Time.deltaTime;
             if(t <= 0){
                 break;
             }
@@ -92,7 +90,7 @@ public class PlayerDali : PlayerFather
                 // y is zeroed after normalizing, so the pull is weaker for enemies above or below
                 // the hero.
                 dir.y = 0;
-                coll[i].transform.Translate(dir * Time.fixedDeltaTime);
+                coll[i].transform.Translate(dir * Time.deltaTime);
 
             }
 

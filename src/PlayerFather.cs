@@ -154,7 +154,7 @@ public class PlayerFather : MonoBehaviour
         if (isGround == true)
         {
             jumpnum = 1;
-            isjump = false;
+            isJump = false;
         }
 
         if (jumpPressed == true && isGround == true)
