@@ -140,7 +140,7 @@ public class MenuTests : GameTest
     public void FiguresWalkAcrossAndAreRemovedAfterThirtySeconds()
     {
         Do("load MainScene", "wait 10");
-        Transform[] figures = Object.FindObjectsOfType<PeopleAI>().Select(p => p.transform).ToArray();
+        Transform[] figures = All<PeopleAI>().Select(p => p.transform).ToArray();
         Assert.Equal(2, figures.Length);
         Transform right = figures.Single(f => f.localScale.x > 0), left = figures.Single(f => f.localScale.x < 0);
         Assert.True(right.position.x < 12 && left.position.x > -12);
@@ -153,7 +153,7 @@ public class MenuTests : GameTest
     {
         Do("load ConfigScene");
         Assert.Equal("读取成功level=1", TextOf("Text"));
-        ConfigTest config = Object.FindObjectsOfType<ConfigTest>().Single();
+        ConfigTest config = All<ConfigTest>().Single();
         Assert.Equal("猪小布", config.dic["Player"]["name"]);
         Assert.Equal("1200", config.dic["Enemy"]["health"]);
 
@@ -167,7 +167,7 @@ public class MenuTests : GameTest
         {
             File.WriteAllText(path, shipped);
         }
-        config = Object.FindObjectsOfType<ConfigTest>().Single();
+        config = All<ConfigTest>().Single();
         Assert.Equal("", config.dic["Player"]["name"]);
         Assert.Equal("", config.dic["Player"]["note"]);
         Assert.Equal("1200", config.dic["Enemy"]["health"]);
