@@ -121,14 +121,14 @@ public class BossPepperKing : BossFather
         Direction();
         anim.SetTrigger("attacking");
         yield return new WaitForSeconds(0.486f);
-        RenerateRed();//创造红包
+        GenerateRed();//创造红包
         yield return new WaitForSeconds(0.486f);
-        RenerateRed();
+        GenerateRed();
         yield return new WaitForSeconds(0.486f);
         StartCoroutine(Idle());
 
     }
-    void RenerateRed()
+    void GenerateRed()
     {
         // The loop bound is inclusive, so each wave spawns 11 envelopes; Attack_B makes two waves,
         // 22 in all.

@@ -18,7 +18,7 @@ public class ConfigTest : MonoBehaviour
     {
         // Requires a scene object named "Text" carrying a Text component.
         text = GameObject.Find("Text").GetComponent<Text>();
-        //加载当前平台下streaingAssets的文件路径
+        //加载当前平台下streamingAssets的文件路径
         configPath = Path.Combine(Application.streamingAssetsPath, "playerData.txt");
         //确保字典的创建
         if (dic == null)
@@ -45,11 +45,11 @@ public class ConfigTest : MonoBehaviour
             lines = File.ReadAllLines(configPath);
             // The file needs at least three lines here before parsing starts.
             text.text = "读取成功" + lines[2];
-            BulidDic(lines);
+            BuildDic(lines);
         }
     }
 
-    private void BulidDic(string[] lines)
+    private void BuildDic(string[] lines)
     {
         string currentKey = null;
         string value = null;

@@ -6,7 +6,7 @@ public class MarketUI : MonoBehaviour
     
     private Button turntableBtn;
     private Rigidbody2D turntable;
-    private Text truntableText;
+    private Text turntableText;
 
 
     private MainUI mainUI;
@@ -15,7 +15,7 @@ public class MarketUI : MonoBehaviour
         mainUI = GameObject.Find("Canvas").GetComponent<MainUI>();
         turntableBtn = GameObject.Find("turntablePanel/turntableButton").GetComponent<Button>();
         turntable = GameObject.Find("turntablePanel/turntable").GetComponent<Rigidbody2D>();
-        truntableText = GameObject.Find("turntablePanel/Text").GetComponent<Text>();
+        turntableText = GameObject.Find("turntablePanel/Text").GetComponent<Text>();
 
     }
 
@@ -31,7 +31,7 @@ public class MarketUI : MonoBehaviour
         }
         else
         {
-            truntableText.text = "金币不足";
+            turntableText.text = "金币不足";
             return;
         }
         turntable.AddTorque(200);
@@ -40,32 +40,32 @@ public class MarketUI : MonoBehaviour
         int num = Random.Range(1, 101);
         
         if(num >= 1 && num < 10){
-            truntableText.text = "远离赌博珍爱生命，金币-20";
+            turntableText.text = "远离赌博珍爱生命，金币-20";
             // Losses here are not checked against the balance, so gold can go negative.
             mainUI.gold -= 20;
             return;
         }
         if(num >= 10 && num < 30){
-            truntableText.text = "弹一闪！金币-10";
+            turntableText.text = "弹一闪！金币-10";
             mainUI.gold -= 10;
             return;
         }
         if(num >= 30 && num < 50){
-            truntableText.text = "咸菜后援团！金币+15";
+            turntableText.text = "咸菜后援团！金币+15";
             mainUI.gold += 15;
             return;
         }
         if(num >= 50 && num < 80){
-            truntableText.text = "肾宝味道好极了！金币+25";
+            turntableText.text = "肾宝味道好极了！金币+25";
             mainUI.gold += 25;
             return;
         }
         if(num >= 80 && num < 90){
-            truntableText.text = "找到了张伟私房钱！金币+50";
+            turntableText.text = "找到了张伟私房钱！金币+50";
             mainUI.gold += 50;
             return;
         }
-        truntableText.text = "谢谢惠顾";
+        turntableText.text = "谢谢惠顾";
     } 
 
     /// <summary>
