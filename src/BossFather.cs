@@ -136,14 +136,14 @@ public class BossFather : MonoBehaviour
         roomManager.killNum++;
         roomManager.playerblue = roomManager.playerblue + 2;
 
-        int Props = UnityEngine.Random.Range(0, vars.Prop.Count);
+        int propIndex = UnityEngine.Random.Range(0, vars.Prop.Count);
 
         // c starts at 1, so only one drop, 50 experience and the StopGame call happen per boss.
         if (c > 0)
         {
             c--;
             // The dropped item removes itself after 20 seconds.
-            Destroy(Instantiate(vars.Prop[Props], this.transform.position, Quaternion.identity), 20f);
+            Destroy(Instantiate(vars.Prop[propIndex], this.transform.position, Quaternion.identity), 20f);
             roomManager.playerexp = roomManager.playerexp + 50;
             roomManager.roomUI.StopGame(true);
         }

@@ -170,13 +170,13 @@ public class EnemyFather : MonoBehaviour
         roomManager.playerblue= roomManager.playerblue + 2;
 
         // Upper bound is exclusive, so any prop in the list can be picked.
-        int Props= UnityEngine.Random.Range(0, vars.Prop.Count);
+        int propIndex= UnityEngine.Random.Range(0, vars.Prop.Count);
 
         // c starts at 1, so each enemy drops at most one prop and grants one experience.
         if (c>0)
         {
             c--;
-            Destroy(Instantiate(vars.Prop[Props], this.transform.position, Quaternion.identity), 20f);
+            Destroy(Instantiate(vars.Prop[propIndex], this.transform.position, Quaternion.identity), 20f);
             roomManager.playerexp++;
         }
         

@@ -121,37 +121,37 @@ public class EnemyManager : MonoBehaviour
             enemydata = enemyData.GetData("Pen");
         }
 
-        int A = int.Parse(enemydata[0]);
-        int B = int.Parse(enemydata[1]);
-        int C = int.Parse(enemydata[2]);
-        float f1 = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
-        float f2 = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
-        float f3 = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
+        int health = int.Parse(enemydata[0]);
+        int power = int.Parse(enemydata[1]);
+        int goard = int.Parse(enemydata[2]);
+        float mhealth = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
+        float mpower = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
+        float mgoard = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
 
         // Room level 1 gives base stats; each further level adds the increment, e.g. base 10 with
         // 2.5 per level at level 3 gives 15.
-        float jiaohealth = A + f1 * (roomManager.roomLevel - 1);
-        float jiaopower = B + f2 * (roomManager.roomLevel - 1);
-        float jiaogoard = C + f3 * (roomManager.roomLevel - 1);
+        float nowhealth = health + mhealth * (roomManager.roomLevel - 1);
+        float nowpower = power + mpower * (roomManager.roomLevel - 1);
+        float nowgoard = goard + mgoard * (roomManager.roomLevel - 1);
 
 
         // Casting to int cuts off the fraction, so 14.9 becomes 14.
-        enemyhealth = (int)jiaohealth;
-        enemypower = (int)jiaopower;
-        enemygoard = (int)jiaogoard;
+        enemyhealth = (int)nowhealth;
+        enemypower = (int)nowpower;
+        enemygoard = (int)nowgoard;
 
         // Upper bound is exclusive, giving 1, 2 or 3.
-        int index1 = UnityEngine.Random.Range(1, 4);
+        int pointIndex = UnityEngine.Random.Range(1, 4);
 
-        if (index1 == 1)
+        if (pointIndex == 1)
         {
             Instantiate(vars.enemy[index], point1);
         }
-        else if (index1 == 2)
+        else if (pointIndex == 2)
         {
             Instantiate(vars.enemy[index], point2);
         }
-        if (index1 == 3)
+        if (pointIndex == 3)
         {
             Instantiate(vars.enemy[index], point3);
         }
@@ -166,21 +166,21 @@ public class EnemyManager : MonoBehaviour
         {
             enemydata = enemyData.GetData("PepperKing");
         }
-        int A = int.Parse(enemydata[0]);
-        int B = int.Parse(enemydata[1]);
-        int C = int.Parse(enemydata[2]);
-        float f1 = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
-        float f2 = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
-        float f3 = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
+        int health = int.Parse(enemydata[0]);
+        int power = int.Parse(enemydata[1]);
+        int goard = int.Parse(enemydata[2]);
+        float mhealth = float.Parse(enemydata[3], CultureInfo.InvariantCulture);
+        float mpower = float.Parse(enemydata[4], CultureInfo.InvariantCulture);
+        float mgoard = float.Parse(enemydata[5], CultureInfo.InvariantCulture);
 
-        float jiaohealth = A + f1 * (roomManager.roomLevel - 1);
-        float jiaopower = B + f2 * (roomManager.roomLevel - 1);
-        float jiaogoard = C + f3 * (roomManager.roomLevel - 1);
+        float nowhealth = health + mhealth * (roomManager.roomLevel - 1);
+        float nowpower = power + mpower * (roomManager.roomLevel - 1);
+        float nowgoard = goard + mgoard * (roomManager.roomLevel - 1);
 
 
-        bosshealth = (int)jiaohealth;
-        bosspower = (int)jiaopower;
-        bossgoard = (int)jiaogoard;
+        bosshealth = (int)nowhealth;
+        bosspower = (int)nowpower;
+        bossgoard = (int)nowgoard;
         // Boss stats must be set before this line, since the boss copies them in its Start.
         Instantiate(vars.boss[index], point1);
         roomManager.roomUI.bossicon.sprite = vars.bossIcon[index];

@@ -15,7 +15,7 @@ public class Pepper : MonoBehaviour
     public float t;
     private float upSpeed = 1f;
     private float upTime = 1f;
-    private bool F = true;
+    private bool canGo = true;
     public int Power;
 
     private void Awake()
@@ -40,11 +40,11 @@ public class Pepper : MonoBehaviour
         {
             transform.position = transform.position + Vector3.up * Time.deltaTime * upSpeed;
         }
-        // F makes sure the launch happens only once.
-        if (upTime <= 0 && F == true)
+        // canGo makes sure the launch happens only once.
+        if (upTime <= 0 && canGo == true)
         {
             Go();
-            F = false;
+            canGo = false;
         }
     }
 

@@ -10,7 +10,7 @@ public class Totem : MonoBehaviour
     private CircleCollider2D coll;
     private BoxCollider2D boxColl;
     private int speed = 10;
-    private int d = 1;
+    private int rollsLeft = 1;
     private void Start()
     {
         rb = GetComponent<Rigidbody2D>();
@@ -50,11 +50,11 @@ public class Totem : MonoBehaviour
         }
         if (collision.gameObject.layer == 8)
         {
-            // d lets only the first layer-8 contact pick a roll direction. Later contacts keep the
+            // rollsLeft lets only the first layer-8 contact pick a roll direction. Later contacts keep the
             // current motion.
-            if (d > 0)
+            if (rollsLeft > 0)
             {
-                d--;
+                rollsLeft--;
                 // The int overload excludes the upper bound, so this is an even 0 or 1 choice.
                 if (Random.Range(0, 2) == 0)
                 {
