@@ -17,7 +17,6 @@ public class CameraFallow : MonoBehaviour
     public Vector2 maxPosition;
 
     private Transform obj;
-    private float time;
 
     public bool newFallow;
     private float fallowTime;
@@ -84,8 +83,7 @@ public class CameraFallow : MonoBehaviour
     {
         newFallow = true;
         obj = g;
-        time = t;
-        fallowTime = time;
+        fallowTime = t;
     }
 
     /// <summary>

@@ -35,14 +35,13 @@ public class ConfigTest : MonoBehaviour
     /// </summary>
     private void LoadConfig()
     {
-        string[] lines = null;
         text.text = configPath;
 
         //查找文件地址是否存在
         if (File.Exists(configPath))
         {
             Debug.Log("查到文件但无法读取");
-            lines = File.ReadAllLines(configPath);
+            string[] lines = File.ReadAllLines(configPath);
             // The file needs at least three lines here before parsing starts.
             text.text = "读取成功" + lines[2];
             BuildDic(lines);
@@ -57,9 +56,7 @@ public class ConfigTest : MonoBehaviour
 
         for (int i = 0; i < lines.Length; i++)
         {
-            string line = null;
-
-            line = lines[i].Trim();
+            string line = lines[i].Trim();
             if (string.IsNullOrEmpty(line))
             {
                 continue;

@@ -70,7 +70,7 @@ public class Pepper : MonoBehaviour
         }
         else
         {
-            transform.rotation = Quaternion.AngleAxis(t, new Vector3(Vector3.forward.x, Vector3.forward.y, Vector3.forward.z));
+            transform.rotation = Quaternion.AngleAxis(t, Vector3.forward);
             transform.localScale = new Vector3(-1, 1, 1);
         }
     }

@@ -89,10 +89,8 @@ public class PlayerDiaochan : PlayerFather
     /// event. The ball flies at 10 units a second and lasts 1 second, so about 10 units.
     /// </summary>
     public void SkThree(){
-        Vector3 vec = transform.position + new Vector3(0,0,0);
         // An all-zero quaternion is passed as the rotation here.
-        Quaternion roat =new Quaternion(0,0,0,0);
-        GameObject go = Instantiate(vars.PlayerBall[3], vec, roat);
+        GameObject go = Instantiate(vars.PlayerBall[3], transform.position, new Quaternion(0,0,0,0));
         go.GetComponent<PlayerBall>().speed = 10;
         go.GetComponent<PlayerBall>().Mult = 1.8f;
         go.GetComponent<PlayerBall>().Force = 150;

@@ -28,7 +28,6 @@ public class PlayerFather : MonoBehaviour
     protected float movespeed = 5;
     protected float jumpheight = 600;
 
-    protected bool isjump = false;
     protected bool ismove = false;
 
     //标记是否正在攻击

@@ -108,8 +108,7 @@ public class PlayerYida : PlayerFather
     public void SkTwo()
     {
         Vector3 targetPos = transform.position + new Vector3(0, -0.3f, 0);
-        Quaternion targetRotation = Quaternion.identity;
-        GameObject go = Instantiate(vars.PlayerBall[2], targetPos, targetRotation);
+        GameObject go = Instantiate(vars.PlayerBall[2], targetPos, Quaternion.identity);
         // Hit values are set on the ball right after it is created, before it can touch anything.
         go.GetComponent<PlayerBall>().speed = 10;
         go.GetComponent<PlayerBall>().Mult = 2;
