@@ -96,9 +96,9 @@ public class EnemyFather : MonoBehaviour
            
             // Turning is done by flipping x scale, and the movement below uses that sign as
             // direction.
-            Vector2 b = transform.localScale;
-            b.x *= -1;
-            transform.localScale = b;
+            Vector2 scale = transform.localScale;
+            scale.x *= -1;
+            transform.localScale = scale;
         }
         isMove = true;
         // localScale.x is taken as ±1 here; any other magnitude changes patrol speed.

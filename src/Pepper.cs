@@ -63,14 +63,14 @@ public class Pepper : MonoBehaviour
         }        
         // Points the sprite along its flight path; when facing left the x scale is mirrored as
         // well.
-        float t = Mathf.Atan2(abs.y, abs.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(abs.y, abs.x) * Mathf.Rad2Deg;
         if (abs.x > 0)
         {
-            transform.rotation = Quaternion.AngleAxis(t, Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         }
         else
         {
-            transform.rotation = Quaternion.AngleAxis(t, Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
             transform.localScale = new Vector3(-1, 1, 1);
         }
     }

@@ -172,9 +172,9 @@ public class RoomManager : SaveGame
         playerdata = playerData.GetData(choosename);
 
         playername = playerdata[0];//角色名称
-        int h = int.Parse(playerdata[1]);//初始血量
-        int p = int.Parse(playerdata[2]);//初始攻击
-        int g = int.Parse(playerdata[3]);//初始防御
+        int health = int.Parse(playerdata[1]);//初始血量
+        int power = int.Parse(playerdata[2]);//初始攻击
+        int goard = int.Parse(playerdata[3]);//初始防御
         // InvariantCulture keeps "." as the decimal point whatever the device locale.
         float mhealth = float.Parse(playerdata[4], CultureInfo.InvariantCulture);//血量成长
         float mpower = float.Parse(playerdata[5], CultureInfo.InvariantCulture);//攻击成长
@@ -182,9 +182,9 @@ public class RoomManager : SaveGame
 
         // Stats grow linearly from level 1. Xiaobu at level 3 has 300 + 72.73 × 2 = 445.46 health,
         // truncated to 445.
-        float nowhealth = h + mhealth * (playerlevel - 1);
-        float nowpower = p + mpower * (playerlevel - 1);
-        float nowgoard = g + mgoard * (playerlevel - 1);
+        float nowhealth = health + mhealth * (playerlevel - 1);
+        float nowpower = power + mpower * (playerlevel - 1);
+        float nowgoard = goard + mgoard * (playerlevel - 1);
 
         playerhealth = (int)nowhealth;
         playermaxhealth = (int)nowhealth;
